@@ -306,6 +306,9 @@ public class GameTests {
 		Main("Zombie", "Slime");
 		Engine.Run(5.02f);
 		Assert.StartsWith("Day 1  7:00", Shown());
+		RunClockTo(1, 20);
+		Engine.Run(4.5f);
+		Assert.Equal("noon", Heard("BGM"));
 		RunClockTo(1, 21);
 		Engine.Run(4.5f);
 		Assert.Equal("night", Heard("BGM"));
