@@ -64,6 +64,7 @@ public static class Scenes {
 		player.tag = "Player";
 
 		GameObject forest = new GameObject("Forest");
+		Sprite treeSprite = new Sprite("tree"), deadTreeSprite = new Sprite("dead tree");
 		Sprite flower = new Sprite("flower"), deadFlower = new Sprite("dead flower");
 		float[,] trees = { { -3, 2, 1 }, { 3, 2, 1 }, { 5, -3, 1 }, { -5, 4, 0 }, { 2, -4, 0 } };
 		for (int i = 0; i < trees.GetLength(0); i++) {
@@ -71,8 +72,8 @@ public static class Scenes {
 			tree.transform.SetParent(forest.transform);
 			TreeSystem treeSystem = tree.GetComponent<TreeSystem>();
 			treeSystem.isNormal = trees[i, 2] == 1;
-			treeSystem.normalSprite = new Sprite("tree");
-			treeSystem.deadSprite = new Sprite("dead tree");
+			treeSystem.normalSprite = treeSprite;
+			treeSystem.deadSprite = deadTreeSprite;
 			treeSystem.aroundSprite = new[] { flower, deadFlower };
 			tree.GetComponent<SpriteRenderer>().sprite = treeSystem.isNormal ? treeSystem.normalSprite : treeSystem.deadSprite;
 			Child(tree, "Flower", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = treeSystem.aroundSprite[treeSystem.isNormal ? 0 : 1];
