@@ -211,9 +211,9 @@ public class Slime : UnitSystem {
 	}
 
 	void OnCollisionStay2D(Collision2D coll){
-		// Counts during any collision; only a hit or leaving the player resets it.
-		attackTime += Time.deltaTime;
+		// Counts only while touching the player; a hit or leaving the player resets it.
 		if (coll.transform.tag == "Player") {
+			attackTime += Time.deltaTime;
 			if(attackTime > 1){
 				attackTime = 0;
 				coll.gameObject.GetComponent<Player>().Damage(10);
@@ -224,6 +224,10 @@ public class Slime : UnitSystem {
 	void OnCollisionExit2D(Collision2D coll){
 		if (coll.transform.tag == "Player") {
 			attackTime = 0;
+		}
+		// Once off the tree, Die leaves its bar alone.
+		if (coll.gameObject == touchTree) {
+			touchTree = null;
 		}
 	}
 

@@ -10,6 +10,8 @@ using UnityEngine.UI; // Imageを使用するため
 public class TreeSystem : MonoBehaviour
 {
     float time;
+    // Slimes touching this living tree; they share one kill bar and one time.
+    int slimeCount;
     MainCanvas mainCanvas;
 
     public bool isNormal;
@@ -71,6 +73,9 @@ public class TreeSystem : MonoBehaviour
         }
         if (coll.gameObject.name == "Slime" && isNormal)
         {
+            // The bar is made for the first of the slimes touching at once.
+            if (slimeCount++ > 0)
+                return;
             bar = (GameObject)Instantiate(Resources.Load("UI/Bar"));
             bar.transform.SetParent(GameObject.Find("MainCanvas").transform);
             bar.GetComponent<RectTransform>().position = RectTransformUtility.WorldToScreenPoint(Camera.main, this.transform.position);
@@ -86,6 +91,9 @@ public class TreeSystem : MonoBehaviour
         //死んでいる木の時
         if (coll.transform.tag == "Player" && !isNormal)
         {
+            // A player who touched the tree while it was living gets the revive bar now.
+            if (bar == null)
+                OnCollisionEnter2D(coll);
             time += Time.deltaTime;
             bar.GetComponent<Slider>().value = time;
             bar.GetComponent<RectTransform>().position = RectTransformUtility.WorldToScreenPoint(Camera.main, this.transform.position);
@@ -108,9 +116,11 @@ public class TreeSystem : MonoBehaviour
         }
 
         //生きている木の時
-        if (coll.gameObject.name == "Slime" && isNormal)
+        // Only slimes that touched the tree while it was living count.
+        if (coll.gameObject.name == "Slime" && isNormal && slimeCount > 0)
         {
-            time += Time.deltaTime;
+            // Each touching slime adds its share, so the bar drains over maxSec however many touch.
+            time += Time.deltaTime / slimeCount;
             // The bar shows the time left; with maxSec 6 and time 2 it reads 4.
             bar.GetComponent<Slider>().value =  maxSec - time;
             bar.GetComponent<RectTransform>().position = RectTransformUtility.WorldToScreenPoint(Camera.main, this.transform.position);
@@ -121,6 +131,7 @@ public class TreeSystem : MonoBehaviour
                 particleSystem_dead_clon.transform.SetParent(this.transform);
                 particleSystem_dead_clon.transform.localPosition = new Vector2(0, 0);
                 time = 0;
+                slimeCount = 0;
                 sound.PlaySE((AudioClip)Resources.Load("Sound/SE/change_deadtree"));
                 ChangeDeadTree();
                 mainCanvas.IncreaseDeadTree(1);
@@ -138,7 +149,8 @@ public class TreeSystem : MonoBehaviour
             time = 0;
             Destroy(bar.gameObject);
         }
-        if (coll.gameObject.name == "Slime" && isNormal)
+        // The kill bar goes when the last touching slime leaves.
+        if (coll.gameObject.name == "Slime" && isNormal && --slimeCount == 0)
         {
             time = 0;
             Destroy(bar.gameObject);
@@ -147,9 +159,11 @@ public class TreeSystem : MonoBehaviour
 
     public void DestroyBar()
     {
-        // Returns without doing anything when no bar has been made yet.
-        if (bar == null)
+        // A dying slime leaves as one walking off does: the kill bar of a living tree goes with the
+        // last of them. Returns without doing anything when no bar has been made yet.
+        if (bar == null || !isNormal || --slimeCount > 0)
             return;
+        time = 0;
         Destroy(bar.gameObject);
     }
 

@@ -172,9 +172,8 @@ public class Zombie : UnitSystem {
     }
 
     void OnCollisionStay2D(Collision2D coll) {
-        // The timer advances for every touching collider, not only the player, and resets on
-        // leaving the player.
-        attackTime += Time.deltaTime;
+        // The timer advances only while touching the player and resets on leaving the player.
+        if(coll.transform.tag == "Player") attackTime += Time.deltaTime;
         // After the contact hit on entry, staying in contact deals 10 more damage about once per
         // second.
         if(coll.transform.tag == "Player" && attackTime > 1) {

@@ -189,6 +189,31 @@ public class GameTests {
 		Assert.Contains("Dead trees 2", Shown());
 		Assert.NotEqual(target, Field<Vector2>(slime, "targetTree"));
 		Assert.Null(GameObject.Find("MainCanvas/Bar"));
+
+		// Two slimes on one tree drain one bar over 6 s, kept while one stays; the one that left
+		// takes no bar with it when it dies; the player standing by as the tree dies revives it, and
+		// the other slime dying meanwhile takes no bar either.
+		Main("Zombie", "Slime");
+		Vector2 at = Tree(0).transform.position;
+		GameObject a = Scenes.Enemy<Slime>("Slime", 0, -3), b = Scenes.Enemy<Slime>("Slime", 0, -3);
+		void Stand(float seconds, params GameObject[] slimes) {
+			for (int i = (int)Math.Round(seconds / Time.deltaTime); i > 0; i--) {
+				player.transform.position = at + new Vector2(0, 0.7f);
+				for (int s = 0; s < slimes.Length; s++) slimes[s].transform.position = at + new Vector2(s * 1.4f - 0.7f, 0);
+				Engine.Frame();
+			}
+		}
+		Stand(3.5f, b, a);
+		Assert.True(Tree(0).GetComponent<TreeSystem>().GetIsNormal());
+		a.transform.position = new Vector2(0, -3);
+		Stand(0.02f, b);
+		a.GetComponent<Slime>().Damage(20);
+		Stand(2.6f, b);
+		Assert.Contains("Dead trees 3", Shown());
+		Stand(3, b);
+		b.GetComponent<Slime>().Damage(20);
+		Stand(3.1f);
+		Assert.True(Tree(0).GetComponent<TreeSystem>().GetIsNormal());
 	}
 
 	[Fact]
@@ -201,12 +226,12 @@ public class GameTests {
 		Engine.Run(1);
 		Assert.Equal(before - 1, Vector2.Distance(slime.transform.position, goal), 1);
 
+		Hold(slime.gameObject, Tree(0), 1.5f);
 		Hold(player.gameObject, slime.gameObject, 1.1f);
 		Assert.Equal(80, Hp());
 
 		player.transform.position = new Vector2(0, 0);
-		slime.transform.position = goal;
-		Engine.Run(1);
+		Hold(slime.gameObject, Tree(0), 1);
 		GameObject marker = Field<GameObject>(slime, "search");
 		Assert.NotNull(GameObject.Find("MainCanvas/Bar"));
 		slime.Damage(10);
@@ -216,6 +241,9 @@ public class GameTests {
 		Assert.True(slime == null && marker == null);
 		Assert.Null(GameObject.Find("MainCanvas/Bar"));
 		Assert.Contains("Score 20", Shown());
+		// The next slime on that tree starts over.
+		Hold(Scenes.Enemy<Slime>("Slime", 0, 0), Tree(0), 5.5f);
+		Assert.Contains("Dead trees 2", Shown());
 	}
 
 	[Fact]
@@ -240,6 +268,14 @@ public class GameTests {
 		far.Damage(20);
 		far.Die(1);
 		Assert.Equal(2, GameObject.Find("Manager").GetComponent<GameManager>().zombie);
+
+		// Rubbing another zombie first brings no second hit sooner than a second after the entry hit.
+		player.transform.position = new Vector2(20, 20);
+		GameObject rub = Scenes.Enemy<Zombie>("Zombie", 20, 25);
+		Hold(rub, Scenes.Enemy<Zombie>("Zombie", 20, 25), 1.5f);
+		int hp = Hp();
+		Hold(rub, player.gameObject, 0.5f);
+		Assert.Equal(hp - 10, Hp());
 	}
 
 	[Fact]

@@ -55,6 +55,8 @@ namespace UnityEngine {
 		public void SetActive(bool value) { active = value; }
 
 		public T GetComponent<T>() where T : Component {
+			// Reaching into a destroyed object fails, as in the engine.
+			if (destroyed) throw new MissingReferenceException(name + " has been destroyed");
 			foreach (Component c in components) {
 				if (c is T t) return t;
 			}
@@ -99,6 +101,10 @@ namespace UnityEngine {
 			}
 			return null;
 		}
+	}
+
+	public class MissingReferenceException : Exception {
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class Component : Object {
