@@ -226,6 +226,7 @@ public class GameTests {
 		Engine.Run(1);
 		Assert.Equal(before - 1, Vector2.Distance(slime.transform.position, goal), 1);
 
+		// Rubbing a tree first brings no sooner hit.
 		Hold(slime.gameObject, Tree(0), 1.5f);
 		Hold(player.gameObject, slime.gameObject, 1.1f);
 		Assert.Equal(80, Hp());
