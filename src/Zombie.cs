@@ -25,7 +25,7 @@ public class Zombie : UnitSystem {
         }
         score = 10;
         // Walking starts after a 0.5 second delay so the zombie stands still when first spawned.
-        StartCoroutine("StopCoroutine");
+        StartCoroutine("StandCoroutine");
         
     }
 
@@ -51,7 +51,7 @@ public class Zombie : UnitSystem {
 
     public void Die(int chain) {
         gameManager.DecreaseZombie(1);
-        mainCanvas.AddScore(score, chain, (Vector2)transform.position);
+        mainCanvas.AddScore(score, chain, transform.position);
         Destroy(gameObject);
     }
 
@@ -97,8 +97,8 @@ public class Zombie : UnitSystem {
         // Diagonals are scaled by sin(45 degrees), about 0.707 per axis, so the speed stays near
         // walkSpeed instead of about 1.41 times it.
         if(dir.x != 0 && dir.y != 0) {
-            float x = dir.x * Mathf.Sin(0.7853982f);
-            float y = dir.y * Mathf.Sin(0.7853982f);
+            float x = dir.x * Mathf.Sin(45.0f * Mathf.Deg2Rad);
+            float y = dir.y * Mathf.Sin(45.0f * Mathf.Deg2Rad);
             GetComponent<Animator>().SetFloat("Direction_X", x);
             GetComponent<Animator>().SetFloat("Direction_Y", y);
             rigid2D.velocity = new Vector2(x, y);
@@ -157,7 +157,7 @@ public class Zombie : UnitSystem {
         }
     }
 
-    private IEnumerator StopCoroutine() {
+    private IEnumerator StandCoroutine() {
         yield return new WaitForSeconds(0.5f);
         StartCoroutine("WalkCoroutine");
     }
