@@ -23,7 +23,7 @@ public class Sentence : MonoBehaviour {
 		Vector2 po = transform.localPosition;
 		po.x -= speed*Time.deltaTime;
 		transform.localPosition = po;
-		if(!isOutScreen(po)){
+		if(!isOnScreen(po)){
 			sentenceSystem.SetTrueCanDequeue();
 			Destroy(this.gameObject);
 		}
@@ -33,7 +33,7 @@ public class Sentence : MonoBehaviour {
 	/// Returns false once x reaches minus twice the screen width; Update then frees the queue and
 	/// destroys the text.
 	/// </summary>
-	private bool isOutScreen(Vector2 pos){
+	private bool isOnScreen(Vector2 pos){
 		if (pos.x + Screen.width <= -Screen.width) {
 			return false;		
 		}
