@@ -215,25 +215,25 @@ public class TreeSystem : MonoBehaviour
 
         var forest = GameObject.Find("Forest");
         //サーチ用の画像を表示
-        List<GameObject> respawnPos = new List<GameObject>();
+        List<GameObject> deadTrees = new List<GameObject>();
         foreach (Transform tree in forest.transform)
         {
             if (tree.GetComponent<TreeSystem>().GetIsNormal() == false)
             {
-                respawnPos.Add(tree.gameObject);
+                deadTrees.Add(tree.gameObject);
 
             }
         }
         // With no dead trees in the forest, nothing is shown.
-        if (respawnPos.Count == 0)
+        if (deadTrees.Count == 0)
             yield break;
         // The integer Random.Range leaves out its upper bound, so treeNum is always a valid index.
-        int treeNum = Random.Range(0, respawnPos.Count);
+        int treeNum = Random.Range(0, deadTrees.Count);
 
         GameObject search = (GameObject)Instantiate(Resources.Load("UI/Search"));
         search.transform.SetParent(GameObject.Find("MainCanvas").transform);
         //Sprite変更
-        search.transform.FindChild("Target").GetComponent<Image>().sprite = respawnPos[treeNum].GetComponent<SpriteRenderer>().sprite;
+        search.transform.FindChild("Target").GetComponent<Image>().sprite = deadTrees[treeNum].GetComponent<SpriteRenderer>().sprite;
         search.GetComponent<Search>().Format();
 
         // The marker follows the chosen tree every frame for about three seconds and is then
@@ -243,7 +243,7 @@ public class TreeSystem : MonoBehaviour
 
                 time += Time.deltaTime;
 
-            search.GetComponent<Search>().SetPos(respawnPos[treeNum].transform.position);
+            search.GetComponent<Search>().SetPos(deadTrees[treeNum].transform.position);
 
             yield return null;
         }
