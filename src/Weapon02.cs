@@ -31,9 +31,9 @@ public class Weapon02 : MonoBehaviour {
 
         // The bullet spawns 0.25 units from the player along the aim, e.g. at 90 degrees it sits
         // at player.y + 0.25.
-        Vector2 arrowPos = new Vector2(GameObject.Find("Player").transform.position.x + Mathf.Cos(angle * Mathf.Deg2Rad) * 0.25f
+        Vector2 bulletPos = new Vector2(GameObject.Find("Player").transform.position.x + Mathf.Cos(angle * Mathf.Deg2Rad) * 0.25f
                                      , GameObject.Find("Player").transform.position.y + Mathf.Sin(angle * Mathf.Deg2Rad) * 0.25f);
-        bullet = (GameObject)Instantiate(bullet01, arrowPos, Quaternion.identity);
+        bullet = (GameObject)Instantiate(bullet01, bulletPos, Quaternion.identity);
         bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad)) * bulletSpeed;
     }
 
@@ -53,8 +53,7 @@ public class Weapon02 : MonoBehaviour {
         float dX = pos.x - transform.position.x;
         float dY = pos.y - transform.position.y;
         float rad = Mathf.Atan2(dY, dX);
-        float degree = rad * Mathf.Rad2Deg;
-        return degree;
+        return rad * Mathf.Rad2Deg;
     }
 
 }
