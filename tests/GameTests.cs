@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the game, through the example's scenes, then the rules the jobs rest on.
+// One test for each thing the game does, through the example's scenes, then the rules those rest on.
 public class GameTests {
 
 	Player player;
@@ -67,7 +67,7 @@ public class GameTests {
 	static Vector3 ScreenPoint(float x, float y) { return Camera.main.WorldToScreenPoint(new Vector2(x, y)); }
 
 	[Fact]
-	public void Job01_StartGameFadesThenLoadsMainAndQuitEnds() {
+	public void StartGameFadesThenLoadsMainAndQuitEnds() {
 		Engine.LoadScene("Title");
 		Engine.Frame();
 		TitleManager title = GameObject.Find("TitleManager").GetComponent<TitleManager>();
@@ -81,7 +81,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job02_EffectsPlayAsOneShotsAndMusicFadesToTheNewClip() {
+	public void EffectsPlayAsOneShotsAndMusicFadesToTheNewClip() {
 		Main("Zombie", "Slime");
 		Engine.Frame();
 		Sound sound = GameObject.Find("Sound").GetComponent<Sound>();
@@ -98,7 +98,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job03_TickerScrollsOneMessageAtATimeUntilPastTwiceTheScreenWidth() {
+	public void TickerScrollsOneMessageAtATimeUntilPastTwiceTheScreenWidth() {
 		Main("Zombie", "Slime");
 		Engine.Frame();
 		SentenceSystem ticker = GameObject.Find("MainCanvas/SentenceBG").GetComponent<SentenceSystem>();
@@ -116,7 +116,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job04_KillsAddScoreAndShowPopupsColouredByChain() {
+	public void KillsAddScoreAndShowPopupsColouredByChain() {
 		Main("Slime");
 		Engine.Frame();
 		string[] shown = new string[3];
@@ -133,7 +133,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job05_OffScreenSlimeShowsMarkerAtTheEdgeHiddenOnScreen() {
+	public void OffScreenSlimeShowsMarkerAtTheEdgeHiddenOnScreen() {
 		Main("Zombie");
 		Engine.Frame();
 		GameObject slime = GameObject.Find("Slime");
@@ -148,7 +148,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job06_RecoveryAreaHealsWhileInsideUntilSetNoRecover() {
+	public void RecoveryAreaHealsWhileInsideUntilSetNoRecover() {
 		Main("Zombie", "Slime");
 		Engine.Frame();
 		player.Damage(50);
@@ -167,7 +167,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job07_PlayerRevivesDeadTreeAndSlimeKillsLivingTree() {
+	public void PlayerRevivesDeadTreeAndSlimeKillsLivingTree() {
 		Main("Zombie", "Slime");
 		Engine.Frame();
 		player.Damage(50);
@@ -217,7 +217,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job08_SlimeWalksToTreeHurtsOnContactAndDiesToTwoHits() {
+	public void SlimeWalksToTreeHurtsOnContactAndDiesToTwoHits() {
 		Main("Zombie");
 		Engine.Frame();
 		Slime slime = GameObject.Find("Slime").GetComponent<Slime>();
@@ -248,7 +248,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job09_ZombieWandersByDayChasesNearOrAtNightAndHurts() {
+	public void ZombieWandersByDayChasesNearOrAtNightAndHurts() {
 		Main("Slime");
 		Zombie zombie = GameObject.Find("Zombie").GetComponent<Zombie>();
 		zombie.transform.position = new Vector2(4, 1);
@@ -280,7 +280,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job10_TouchingAWeaponPicksItUp() {
+	public void TouchingAWeaponPicksItUp() {
 		Main("Zombie", "Slime");
 		Engine.Frame();
 		GameObject gun = GameObject.Find("Weapon02");
@@ -293,7 +293,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job11_ClicksSwingOrFireTheWeaponInHand() {
+	public void ClicksSwingOrFireTheWeaponInHand() {
 		Main("Zombie", "Slime");
 		Zombie[] near = {
 			Scenes.Enemy<Zombie>("Zombie", 0, 0.8f).GetComponent<Zombie>(),
@@ -339,7 +339,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job12_ClockRunsDaysWithNightAndDayMusic() {
+	public void ClockRunsDaysWithNightAndDayMusic() {
 		Main("Zombie", "Slime");
 		Engine.Run(5.02f);
 		Assert.StartsWith("Day 1  7:00", Shown());
