@@ -149,18 +149,17 @@ public class TreeSystem : MonoBehaviour
             time = 0;
             Destroy(bar.gameObject);
         }
-        // The kill bar goes when the last touching slime leaves.
-        if (coll.gameObject.name == "Slime" && isNormal && --slimeCount == 0)
+        if (coll.gameObject.name == "Slime" && isNormal)
         {
-            time = 0;
-            Destroy(bar.gameObject);
+            DestroyBar();
         }
     }
 
     public void DestroyBar()
     {
-        // A dying slime leaves as one walking off does: the kill bar of a living tree goes with the
-        // last of them. Returns without doing anything when no bar has been made yet.
+        // A slime leaving, or dying (which sends no exit): the kill bar of a living tree goes with the
+        // last of them. Returns without doing anything when no bar has been made yet, so a slime
+        // that touched the tree while it was dead is not counted off.
         if (bar == null || !isNormal || --slimeCount > 0)
             return;
         time = 0;

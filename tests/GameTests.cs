@@ -214,6 +214,15 @@ public class GameTests {
 		b.GetComponent<Slime>().Damage(20);
 		Stand(3.1f);
 		Assert.True(Tree(0).GetComponent<TreeSystem>().GetIsNormal());
+
+		// A slime kept against the tree as it dies and is revived is not counted off on leaving, so
+		// the next slime still kills it.
+		GameObject c = Scenes.Enemy<Slime>("Slime", 0, -3);
+		Stand(12.3f, c);
+		c.transform.position = new Vector2(0, -30);
+		Stand(0.02f);
+		Stand(6.1f, Scenes.Enemy<Slime>("Slime", 0, -3));
+		Assert.Contains("Dead trees 3", Shown());
 	}
 
 	[Fact]
